@@ -1,0 +1,115 @@
+using System;
+using System.Runtime.InteropServices;
+using Common.DeviceCallbacks;
+using Common.DeviceDetection;
+using Common.Internal;
+using Contract.Audio.SpeakerVolumeGameLib;
+using SimpleInjector;
+using SimpleInjector.Advanced;
+using ValdeNia_ManagedCommon;
+
+namespace Resolver
+{
+	public class GameVolResolver : IDeviceFeatureResolver<SpeakerVolumeGame>, IDisposable
+	{
+		private int m_id;
+
+		private IAudioVolumeCallback m_pIWsCb;
+
+		private void ReleaseManaged()
+		{
+		}
+
+		public virtual unsafe void DeviceAdded(DeviceDetection_EventArgs args)
+		{
+			// The native pointer is valid only inside this using block.
+			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(args.Device))
+			{
+				Module1.Feature_AddDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
+			}
+		}
+
+		public virtual unsafe void DeviceRemoved(DeviceDetection_EventArgs args)
+		{
+			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(args.Device))
+			{
+				Module1.Feature_RemoveDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
+			}
+		}
+
+		public virtual int Id
+		{
+			get
+			{
+				return m_id;
+			}
+			set
+			{
+				m_id = value;
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool Add(ref SpeakerVolumeGame rpItem)
+		{
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool Delete(SpeakerVolumeGame pItem)
+		{
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool Set(SpeakerVolumeGame pItem)
+		{
+			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(pItem.Device))
+			{
+				uint value = pItem.Value;
+				// State 0 means mute, so b is 1 to mute and 0 to unmute.
+				byte b = ((pItem.State == 0) ? ((byte)1) : ((byte)0));
+				// When muting, the volume is left as it was; mute is always written after any
+				// volume change.
+				if (b != 1)
+				{
+					Module1.AudSpeaker_SetVolume((sDeviceInst*)cDeviceInstM.DeviceInst(), (int)value, eWinAudioEP.Speaker);
+				}
+				Module1.AudSpeaker_SetMute((sDeviceInst*)cDeviceInstM.DeviceInst(), b != 0, eWinAudioEP.Speaker);
+			}
+			return true;
+		}
+
+		private unsafe void SpkrVolCallbackFn(sDeviceInst* pDevInst, eFTCbEvent CbEvt, void* pData)
+		{
+			// The listener is read once, so the null check and the calls use the same reference.
+			IAudioVolumeCallback iAudioVolumeCallback = m_pIWsCb;
+			if (iAudioVolumeCallback == null || pDevInst == null)
+			{
+				return;
+			}
+			// pData points at an int for volume and at a byte for mute, where nonzero means muted.
+			if (CbEvt == eFTCbEvent.SpeakerVolume)
+			{
+				if (pData != null)
+				{
+					iAudioVolumeCallback.SpeakerVolumeGame(pDevInst->FriendlyName, *(int*)pData);
+				}
+			}
+			else if (CbEvt == eFTCbEvent.SpeakerMute && pData != null)
+			{
+				iAudioVolumeCallback.SpeakerMuteGame(pDevInst->FriendlyName, *(byte*)pData != 0);
+			}
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			System.GC.SuppressFinalize(this);
+		}
+	}
+}
