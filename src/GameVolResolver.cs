@@ -16,6 +16,12 @@ namespace Resolver
 
 		private IAudioVolumeCallback m_pIWsCb;
 
+		public unsafe GameVolResolver(IAudioVolumeCallback pIWsCb)
+		{
+			m_pIWsCb = pIWsCb;
+			Module1.Feature_RegisterCallback(SpkrVolCallbackFn);
+		}
+
 		private void ReleaseManaged()
 		{
 		}
