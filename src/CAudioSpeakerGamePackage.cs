@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using Contract.Audio.SpeakerVolumeGameLib;
 using SimpleInjector;
 using SimpleInjector.Advanced;
@@ -30,7 +29,7 @@ namespace Resolver
 			container.AppendToCollection(typeof(IDeviceFeatureResolver<SpeakerVolumeGame>), Lifestyle.Singleton.CreateRegistration<GameVolResolver>(container));
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

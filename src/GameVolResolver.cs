@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using Common.DeviceCallbacks;
 using Common.DeviceDetection;
 using Common.Internal;
@@ -55,19 +54,16 @@ namespace Resolver
 			}
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool Add(ref SpeakerVolumeGame rpItem)
 		{
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool Delete(SpeakerVolumeGame pItem)
 		{
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool Set(SpeakerVolumeGame pItem)
 		{
 			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(pItem.Device))
@@ -108,7 +104,7 @@ namespace Resolver
 			}
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 
