@@ -14,12 +14,12 @@ namespace Resolver
 		{
 			// Native feature setup runs on construction; Dispose(true) undoes it with
 			// Feature_DeInit.
-			Module1.Feature_Init();
+			NativeMethods.Feature_Init();
 		}
 
 		private void ReleaseFeature()
 		{
-			Module1.Feature_DeInit();
+			NativeMethods.Feature_DeInit();
 		}
 
 		public virtual void RegisterServices(Container container)
@@ -33,7 +33,7 @@ namespace Resolver
 		{
 			if (disposing)
 			{
-				Module1.Feature_DeInit();
+				NativeMethods.Feature_DeInit();
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace Resolver
 		public unsafe GameVolResolver(IAudioVolumeCallback pIWsCb)
 		{
 			m_pIWsCb = pIWsCb;
-			Module1.Feature_RegisterCallback(SpkrVolCallbackFn);
+			NativeMethods.Feature_RegisterCallback(SpkrVolCallbackFn);
 		}
 
 		private void ReleaseManaged()
@@ -30,7 +30,7 @@ namespace Resolver
 			// The native pointer is valid only inside this using block.
 			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(args.Device))
 			{
-				Module1.Feature_AddDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
+				NativeMethods.Feature_AddDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
 			}
 		}
 
@@ -38,7 +38,7 @@ namespace Resolver
 		{
 			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(args.Device))
 			{
-				Module1.Feature_RemoveDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
+				NativeMethods.Feature_RemoveDevice((sDeviceInst*)cDeviceInstM.DeviceInst());
 			}
 		}
 
@@ -75,9 +75,9 @@ namespace Resolver
 				// volume change.
 				if (b != 1)
 				{
-					Module1.AudSpeaker_SetVolume((sDeviceInst*)cDeviceInstM.DeviceInst(), (int)value, eWinAudioEP.Speaker);
+					NativeMethods.AudSpeaker_SetVolume((sDeviceInst*)cDeviceInstM.DeviceInst(), (int)value, eWinAudioEP.Speaker);
 				}
-				Module1.AudSpeaker_SetMute((sDeviceInst*)cDeviceInstM.DeviceInst(), b != 0, eWinAudioEP.Speaker);
+				NativeMethods.AudSpeaker_SetMute((sDeviceInst*)cDeviceInstM.DeviceInst(), b != 0, eWinAudioEP.Speaker);
 			}
 			return true;
 		}

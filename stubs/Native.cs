@@ -21,7 +21,7 @@ namespace Common.Internal
 
 	public unsafe delegate void FeatureCallback(sDeviceInst* pDevInst, eFTCbEvent CbEvt, void* pData);
 
-	public static unsafe class Module1
+	public static unsafe class NativeMethods
 	{
 		private static HashSet<string> m_devices = new HashSet<string>();
 
