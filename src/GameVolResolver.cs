@@ -68,16 +68,15 @@ namespace Resolver
 		{
 			using (CDeviceInstM cDeviceInstM = new CDeviceInstM(pItem.Device))
 			{
-				uint value = pItem.Value;
-				// State 0 means mute, so b is 1 to mute and 0 to unmute.
-				byte b = ((pItem.State == 0) ? ((byte)1) : ((byte)0));
+				// State 0 means mute.
+				bool mute = pItem.State == 0;
 				// When muting, the volume is left as it was; mute is always written after any
 				// volume change.
-				if (b != 1)
+				if (!mute)
 				{
-					NativeMethods.AudSpeaker_SetVolume((sDeviceInst*)cDeviceInstM.DeviceInst(), (int)value, eWinAudioEP.Speaker);
+					NativeMethods.AudSpeaker_SetVolume((sDeviceInst*)cDeviceInstM.DeviceInst(), (int)pItem.Value, eWinAudioEP.Speaker);
 				}
-				NativeMethods.AudSpeaker_SetMute((sDeviceInst*)cDeviceInstM.DeviceInst(), b != 0, eWinAudioEP.Speaker);
+				NativeMethods.AudSpeaker_SetMute((sDeviceInst*)cDeviceInstM.DeviceInst(), mute, eWinAudioEP.Speaker);
 			}
 			return true;
 		}
